@@ -148,7 +148,7 @@ namespace NuxeoLiveEditOfficeAddin
             {
                 // The save runs before the unlock, because a first save of a new document locks
                 // it.
-                confirmSaveInNuxeo();
+                confirmSaveInNuxeo(Doc);
                 unlock(path);
             }
 
@@ -189,7 +189,7 @@ namespace NuxeoLiveEditOfficeAddin
 
             if (NxProxy.isNuxeoDocument(path))
             {
-                confirmSaveInNuxeo();
+                confirmSaveInNuxeo(Pres);
                 unlock(path);
             }
         }
@@ -214,7 +214,7 @@ namespace NuxeoLiveEditOfficeAddin
 
             if (NxProxy.isNuxeoDocument(path))
             {
-                confirmSaveInNuxeo();
+                confirmSaveInNuxeo(Wb);
                 unlock(path);
             }
 
@@ -261,7 +261,8 @@ namespace NuxeoLiveEditOfficeAddin
         /// <summary>
         /// Document saved before it closed
         /// </summary>
-        private void confirmSaveInNuxeo()
+        /// <param name="document">The closing document, which need not be the active one</param>
+        private void confirmSaveInNuxeo(Object document)
         {
             DialogResult result = MessageBox.Show("Voulez-vous sauvegarder dans Nuxeo ?",
                             "Sauvegarder dans Nuxeo",
@@ -272,7 +273,11 @@ namespace NuxeoLiveEditOfficeAddin
             // Answering No skips the save, but the close handlers still unlock afterwards.
             if (DialogResult.Yes.Equals(result))
             {
-                saveInNuxeo();
+                saveInNuxeo(document);
+                if (applicationObject is Microsoft.Office.Interop.Word.Application)
+                {
+                    ((Microsoft.Office.Interop.Word.Application)applicationObject).NormalTemplate.Saved = true;
+                }
             }
         }
 
@@ -382,13 +387,14 @@ namespace NuxeoLiveEditOfficeAddin
 
                         // open documentListForm with list of server location documentList, extension, title, filename and description
                         documentListForm docListForm = new documentListForm(docs, extension, title, filename, description);
-                        docListForm.ShowDialog();
+                        DialogResult dialogResult = docListForm.ShowDialog();
+                        docListForm.Dispose();
 
                         DocumentFileItem chosenDocumentItem = docListForm.currentDocumentItem;
 
-                        // Only the selection is checked; the form can keep one even when it was
-                        // closed without passing validation.
-                        if (chosenDocumentItem == null)
+                        // The form can keep a selection even when it was closed without passing
+                        // validation, so only OK counts.
+                        if (dialogResult != DialogResult.OK || chosenDocumentItem == null)
                         {
                             MessageBox.Show("Aucun document sélectioné, impossible de créer le document");
                             return;

@@ -80,6 +80,7 @@ namespace NuxeoLiveEditOfficeAddin
                 FileName = Title;
             }
 
+            DialogResult = DialogResult.OK;
             Close();
         }
 

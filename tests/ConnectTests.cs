@@ -117,6 +117,16 @@ namespace NuxeoLiveEditOfficeAddin.Tests
             {
                 Assert.Equal(new[] { "Aucun document sélectioné, impossible de créer le document" }, Dialogs.Answer(() => live.Host.Execute(Save), DialogResult.OK, form => { }));
                 Assert.Empty(Directory.GetFiles(Path.Combine(live.ServerFolder, "Reports")));
+
+                // A location picked, OK refused for the file name, then the dialog closed.
+                Assert.Equal(new[] { "Aucun document sélectioné, impossible de créer le document" }, Dialogs.Answer(() => live.Host.Execute(Save), DialogResult.OK, form =>
+                {
+                    Dialogs.Find<ListBox>(form, "locationsListBox").SelectedIndex = 0;
+                    Dialogs.Find<TextBox>(form, "TitleTextBox").Text = "Budget";
+                    Dialogs.Find<TextBox>(form, "FileNameTextBox").Text = "Budget";
+                    Dialogs.Find<Button>(form, "okButton").PerformClick();
+                }));
+                Assert.Empty(Directory.GetFiles(Path.Combine(live.ServerFolder, "Reports")));
             }
         }
 
@@ -142,8 +152,10 @@ namespace NuxeoLiveEditOfficeAddin.Tests
             {
                 live.Server.Find(LiveEdit.Id).Locked = true;
                 live.Host.Execute("type  edited");
+                live.Host.Execute("open " + Path.Combine(Dialogs.NewFolder(), "other.docx"));
 
-                Assert.Equal(new[] { "Voulez-vous sauvegarder dans Nuxeo ?" }, Dialogs.Answer(() => live.Host.Execute("close"), answer));
+                // The closing document is not the active one.
+                Assert.Equal(new[] { "Voulez-vous sauvegarder dans Nuxeo ?" }, Dialogs.Answer(() => live.Host.Execute("close " + live.LocalPath), answer));
                 Assert.Equal(answer == DialogResult.Yes ? "server copy edited" : "server copy", live.Content(LiveEdit.Id));
                 Assert.False(live.Server.Find(LiveEdit.Id).Locked);
             }

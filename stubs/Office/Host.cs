@@ -1,7 +1,8 @@
-// Stand-in for Office, the host: opens one document in Word, Excel or PowerPoint, creates the add-in
+// Stand-in for Office, the host: opens a document in Word, Excel or PowerPoint, creates the add-in
 // by its ProgId from the add-in's assembly beside it, connects it as Office does at start-up, then
 // takes typed commands, one a line.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -38,8 +39,11 @@ namespace OfficeHost
     {
         public CommandBars CommandBars { get; } = new CommandBars();
 
-        /// <summary>The open document, or null once it is closed.</summary>
-        public HostDocument Document { get; set; }
+        /// <summary>The open documents; the last one opened is the active one.</summary>
+        public List<HostDocument> Documents { get; } = new List<HostDocument>();
+
+        /// <summary>The active document, or null once all are closed.</summary>
+        public HostDocument Document => Documents.LastOrDefault();
 
         protected HostDocument Active
         {
@@ -53,14 +57,14 @@ namespace OfficeHost
             }
         }
 
-        /// <summary>Raises the close event for the open document, then closes it.</summary>
-        public void Close()
+        /// <summary>Raises the close event for the document, then closes it.</summary>
+        public void Close(HostDocument document)
         {
-            RaiseClose();
-            Document = null;
+            RaiseClose(document);
+            Documents.Remove(document);
         }
 
-        protected abstract void RaiseClose();
+        protected abstract void RaiseClose(HostDocument document);
     }
 
     public class Host
@@ -70,15 +74,18 @@ namespace OfficeHost
 
         private Array custom = new object[0];
 
+        private readonly Func<string, HostDocument> open;
+
         public Host(string kind, string path)
         {
             switch (kind)
             {
-                case "word": Application = new Microsoft.Office.Interop.Word.Application { Document = new Microsoft.Office.Interop.Word.Document(path) }; break;
-                case "excel": Application = new Microsoft.Office.Interop.Excel.Application { Document = new Microsoft.Office.Interop.Excel.Workbook(path) }; break;
-                case "powerpoint": Application = new Microsoft.Office.Interop.PowerPoint.Application { Document = new Microsoft.Office.Interop.PowerPoint.Presentation(path) }; break;
+                case "word": Application = new Microsoft.Office.Interop.Word.Application(); open = p => new Microsoft.Office.Interop.Word.Document(p); break;
+                case "excel": Application = new Microsoft.Office.Interop.Excel.Application(); open = p => new Microsoft.Office.Interop.Excel.Workbook(p); break;
+                case "powerpoint": Application = new Microsoft.Office.Interop.PowerPoint.Application(); open = p => new Microsoft.Office.Interop.PowerPoint.Presentation(p); break;
                 default: throw new ArgumentException("no such host: " + kind);
             }
+            Application.Documents.Add(open(path));
         }
 
         public HostApplication Application { get; }
@@ -124,20 +131,23 @@ namespace OfficeHost
                     }
                     button.Execute();
                     break;
+                case "open":
+                    Application.Documents.Add(open(rest));
+                    break;
                 case "close":
-                    Application.Close();
+                    Application.Close(rest == "" ? Application.Document : Application.Documents.Single(d => d.FullName == Path.GetFullPath(rest)));
                     break;
                 case "quit":
-                    if (Application.Document != null)
+                    foreach (HostDocument document in Application.Documents.ToList())
                     {
-                        Application.Close();
+                        Application.Close(document);
                     }
                     AddIn.OnBeginShutdown(ref custom);
                     AddIn.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
                     PrintButtons();
                     return false;
                 default:
-                    Console.WriteLine("commands: set Title|Subject|Comments <value>; type <text>; click <caption>; close; quit");
+                    Console.WriteLine("commands: set Title|Subject|Comments <value>; type <text>; click <caption>; open <path>; close [<path>]; quit");
                     break;
             }
             return true;

@@ -14,10 +14,10 @@ namespace Microsoft.Office.Interop.Word
 
         public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
 
-        protected override void RaiseClose()
+        protected override void RaiseClose(HostDocument document)
         {
             bool cancel = false;
-            DocumentBeforeClose?.Invoke(ActiveDocument, ref cancel);
+            DocumentBeforeClose?.Invoke((Document)document, ref cancel);
         }
     }
 
@@ -44,10 +44,10 @@ namespace Microsoft.Office.Interop.Excel
 
         public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
 
-        protected override void RaiseClose()
+        protected override void RaiseClose(HostDocument document)
         {
             bool cancel = false;
-            WorkbookBeforeClose?.Invoke(ActiveWorkbook, ref cancel);
+            WorkbookBeforeClose?.Invoke((Workbook)document, ref cancel);
         }
     }
 
@@ -69,9 +69,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public event EApplication_PresentationCloseEventHandler PresentationClose;
 
-        protected override void RaiseClose()
+        protected override void RaiseClose(HostDocument document)
         {
-            PresentationClose?.Invoke(ActivePresentation);
+            PresentationClose?.Invoke((Presentation)document);
         }
     }
 
