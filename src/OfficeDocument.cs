@@ -209,8 +209,6 @@ namespace NuxeoLiveEditOfficeAddin
         {
 
 
-            DocumentProperties properties = getProperties();
-
             DocumentProperty prop = getProperties()["Title"];
 
             // Title and Subject are written only when empty, and existing values are kept. The
