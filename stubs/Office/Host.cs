@@ -45,7 +45,7 @@ namespace OfficeHost
         /// <summary>The active document, or null once all are closed.</summary>
         public HostDocument Document => Documents.LastOrDefault();
 
-        protected HostDocument Active
+        internal HostDocument Active
         {
             get
             {
@@ -135,7 +135,7 @@ namespace OfficeHost
                     Application.Documents.Add(open(rest));
                     break;
                 case "close":
-                    Application.Close(rest == "" ? Application.Documents.Last() : Application.Documents.Single(d => d.FullName == Path.GetFullPath(rest)));
+                    Application.Close(rest == "" ? Application.Active : Application.Documents.Single(d => d.FullName == Path.GetFullPath(rest)));
                     break;
                 case "quit":
                     foreach (HostDocument document in Application.Documents.ToList())
